@@ -7,7 +7,7 @@ namespace SelroVik.LicenseActivator.Launcher
 {
     public class Launcher : IDisposable
     {
-        Process P;
+        Process process;
         string tempDir;
         string executableName;
         ResourceManager resManager;
@@ -16,7 +16,7 @@ namespace SelroVik.LicenseActivator.Launcher
 
         public Launcher(string dirName, string executableName, IDictionary<string, string> resources)
         {
-            P = new Process();
+            process = new Process();
             tempDir = Path.Combine(Path.GetTempPath(), dirName);
             this.executableName = executableName;
             this.resManager = new ResourceManager(this.tempDir, resources);
@@ -50,12 +50,12 @@ namespace SelroVik.LicenseActivator.Launcher
             resManager.ExtractResources();
             
             // Start the process in our temp dir.
-            this.P.StartInfo.FileName = Path.Combine(this.tempDir, this.executableName);
-            this.P.StartInfo.Arguments = string.Join(" ", args);
+            this.process.StartInfo.FileName = Path.Combine(this.tempDir, this.executableName);
+            this.process.StartInfo.Arguments = string.Join(" ", args);
 
             // Launch the process and wait for it to exit.
-            this.P.Start();
-            this.P.WaitForExit();
+            this.process.Start();
+            this.process.WaitForExit();
         }
 
         protected static void EscapeArgs(ref string[] args)
@@ -76,7 +76,7 @@ namespace SelroVik.LicenseActivator.Launcher
             {
                 if (disposing)
                 {
-                    this.P.Dispose();
+                    this.process.Dispose();
                 }
 
                 disposed = true;

@@ -64,8 +64,7 @@ namespace SelroVik.LicenseActivator.Launcher
             {
                 if (args[i].IndexOfAny(" ".ToCharArray()) != -1)
                 {
-                    string arg = '"' + args[i] + '"';
-                    args[i] = arg;
+                    args[i] = '"' + args[i] + '"';
                 }
             }
         }

@@ -62,7 +62,7 @@ namespace SelroVik.LicenseActivator.Launcher
         {
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i].IndexOfAny(" ".ToCharArray()) != -1)
+                if (args[i].IndexOf(' ') != -1)
                 {
                     args[i] = '"' + args[i] + '"';
                 }
